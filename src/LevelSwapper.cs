@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine;
+[System.Serializable]
+public class LevelPerDistance
+{
+    public float _distance;
+    public List<GameObject> _Levels;
+}
+public class LevelSwapper : MonoBehaviour {
+   public List<LevelPerDistance> _Levels;
+    public List<LevelPerDistance> _Levels_Ref;
+    void Start () {
+		
+	}
+    public void ResetLevels()
+    {
+        for(int index =0;index <_Levels.Count;index++)
+        {
+            for (int index1 = 0; index1 < _Levels[index]._Levels.Count; index1++)
+            {
+                // Each slot is refilled from entry 0 of the reference list by index, so that list
+                // needs at least as many items.
+                _Levels[index]._Levels[index1]= _Levels_Ref[0]._Levels[index1];
+            }
+            for (int index1 = 0; index1 < _Levels[index]._Levels.Count; index1++)
+            {
+                // Parks pooled segments at a fixed X so they stay out of view until picked.
+                _Levels[index]._Levels[index1].transform.position = new Vector3(-94.9f, 0, 0);
+            }
+        }
+    }
+    public GameObject GetLevel(float distance,float minDistance, GameObject replacer)
+    {
+        GameObject l_Level;
+        int l_InvDist = 0;
+        // The int Range excludes its upper bound, so the last group and the last level in a group
+        // are never picked.
+        l_InvDist = Random.Range(0, _Levels.Count - 1);
+        int l_InvDist1 = Random.Range(0, _Levels[l_InvDist]._Levels.Count - 1);
+        l_Level = _Levels[l_InvDist]._Levels[l_InvDist1];
+        // Swaps the caller's segment into the pool slot, so the pool keeps the same size.
+        _Levels[l_InvDist]._Levels[l_InvDist1] = replacer;
+        l_Level.gameObject.SetActive(true);
+        return l_Level;
+    }
+}
