@@ -13,3 +13,19 @@ public delegate void InitCompleteCallback();
 /// Passed true when the rewarded ad was actually shown to the player.
 /// </summary>
 public delegate void RewardedAdResult(bool shown);
+
+/// <summary>
+/// The game's leaderboard, through Unity's Social API.
+/// </summary>
+public static class AvGameServices
+{
+    public static void SubmitScore(int score)
+    {
+        UnityEngine.Social.ReportScore(score, GPGSIds.leaderboard_diwalirocketdash_leaderboard, (bool success) => { });
+    }
+
+    public static void ShowLeaderBoard()
+    {
+        UnityEngine.Social.ShowLeaderboardUI();
+    }
+}

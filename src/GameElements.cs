@@ -26,7 +26,7 @@ public class GameElements : MonoBehaviour
     void Start()
     {
         // Only coins register, so the shared list holds coins alone.
-        if (m_LevelElements == LevelElements.COINS)
+        if (m_LevelElements == LevelElements.PICKUP_COIN)
             GameEnties._gameEnties._GameElements.Add(this);
         // Captured after spawn placement so ResetCoinPosition returns a coin to where it started.
         startPOsition = transform.position;
@@ -75,7 +75,7 @@ public class GameElements : MonoBehaviour
     {
         if (PlayerController.instance.IsMagnetActive)
         {
-            if (m_LevelElements == LevelElements.COINS)
+            if (m_LevelElements == LevelElements.PICKUP_COIN)
             {
                 m_CoinDistanceFromTarget = Vector3.Distance(transform.position, PlayerController.instance.transform.position);
                 // Coins within 10 units drift toward the player while the magnet is on; within 5

@@ -17,6 +17,7 @@ public class PlayButton : ButtonClick
     public override void OnPointerClick(PointerEventData eventData)
     {
         base.OnPointerClick(eventData);
+        DebugValues();
         Time.timeScale = 1f;
     }
 

@@ -301,9 +301,11 @@ public class PlayerController : MonoBehaviour
         m_PlayerRocket.GetComponent<SpriteRenderer>().enabled = true;
         m_RocketTrail.SetActive(true);
         m_IsDead = false;
-        // Only the first explosion is hidden here, while ExplodeOnContact shows the one indexed by
-        // the active skin.
-        Explosions[0].SetActive(false);
+        // ExplodeOnContact shows the explosion of the skin flown then, so each skin's is hidden.
+        foreach (GameObject explosion in Explosions)
+        {
+            explosion.SetActive(false);
+        }
         m_ShieldFxObj.SetActive(false);
         m_SpeedBoostFxObj.SetActive(false);
         m_MagnetFxObj.SetActive(false);
