@@ -85,9 +85,9 @@ public class GameElements : MonoBehaviour
                     // Step per frame is ThrustMultiplier / 50 units per second, e.g. 500 gives 10
                     // units per second.
                     transform.position = Vector3.MoveTowards(transform.position, PlayerController.instance.transform.position, PlayerController.instance.ThrustMultiplier / 50 * Time.deltaTime);
-                    if (m_CoinDistanceFromTarget < 5)
+                    if (m_CoinDistanceFromTarget < 5 && GetComponent<SpriteRenderer>().enabled)
                     {
-                        // Runs every frame while in range, so several hide coroutines can overlap.
+                        // Starts once while the coin is shown, not again while it is hidden.
                         StartCoroutine(ToggleRenderer());
                     }
                 }

@@ -18,9 +18,9 @@ public class LevelSwapper : MonoBehaviour {
         {
             for (int index1 = 0; index1 < _Levels[index]._Levels.Count; index1++)
             {
-                // Each slot is refilled from entry 0 of the reference list by index, so that list
-                // needs at least as many items.
-                _Levels[index]._Levels[index1]= _Levels_Ref[0]._Levels[index1];
+                // Each slot is refilled from the same group of the reference list by index, so that
+                // group needs at least as many items.
+                _Levels[index]._Levels[index1]= _Levels_Ref[index]._Levels[index1];
             }
             for (int index1 = 0; index1 < _Levels[index]._Levels.Count; index1++)
             {
@@ -33,10 +33,9 @@ public class LevelSwapper : MonoBehaviour {
     {
         GameObject l_Level;
         int l_InvDist = 0;
-        // The int Range excludes its upper bound, so the last group and the last level in a group
-        // are never picked.
-        l_InvDist = Random.Range(0, _Levels.Count - 1);
-        int l_InvDist1 = Random.Range(0, _Levels[l_InvDist]._Levels.Count - 1);
+        // The int Range excludes its upper bound, so every group and every level can be picked.
+        l_InvDist = Random.Range(0, _Levels.Count);
+        int l_InvDist1 = Random.Range(0, _Levels[l_InvDist]._Levels.Count);
         l_Level = _Levels[l_InvDist]._Levels[l_InvDist1];
         // Swaps the caller's segment into the pool slot, so the pool keeps the same size.
         _Levels[l_InvDist]._Levels[l_InvDist1] = replacer;

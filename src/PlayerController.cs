@@ -71,6 +71,7 @@ public class PlayerController : MonoBehaviour
 
     [SerializeField]
     private float m_ThrustMultiplier = 5f;
+    private float m_StartThrust;
     [SerializeField]
     private float m_MaxThrust = 300f;
     [SerializeField]
@@ -150,6 +151,7 @@ public class PlayerController : MonoBehaviour
         m_Rigidbody = m_PlayerRocket.GetComponent<Rigidbody2D>();
         m_Rigidbody.isKinematic = true;
         m_RocketTrail.SetActive(false);
+        m_StartThrust = m_ThrustMultiplier;
     }
 
     // Start is called before the first frame update
@@ -453,9 +455,13 @@ public class PlayerController : MonoBehaviour
     {
         
         
-        // Sets the thrust for the restarted run; a first run keeps the inspector value.
-        m_ThrustMultiplier = 800f;
+        // A home click from the pause menu leaves the run's power-ups running; they end here, and
+        // the values that they would put back are reset below.
+        StopAllCoroutines();
+        // The restarted run flies with the inspector's thrust, as the first run does.
+        m_ThrustMultiplier = m_StartThrust;
         m_CoinsCollected = 0;
+        m_CoinValue = 1;
         m_PlayerRocket.GetComponent<SpriteRenderer>().enabled = true;
         m_RocketTrail.SetActive(true);
         m_PlayerRocket.transform.position = m_StartPosition;
@@ -496,14 +502,14 @@ public class PlayerController : MonoBehaviour
         m_IsInvincible = true;
         yield return new WaitForSeconds(m_PowerUpActiveTime);
         GameEnties._gameEnties._AudioPlayer. StopSound(Sounds.SHIELDACTIVE_LOOP);
-        m_IsInvincible = false;
+        m_IsInvincible = m_IsSpeedBoostActive;
         m_IsShieldActive = false;
         m_ShieldFxObj.SetActive(false);
     }
 
     /// <summary>
-    /// Saves the thrust to restore later; a second boost picked up meanwhile saves the boosted
-    /// value and restores that.
+    /// Takes back at its end what it added to the thrust; a second boost picked up meanwhile adds
+    /// nothing, and ends with the first.
     /// </summary>
     IEnumerator ActivateSpeedBoost()
     {
@@ -516,26 +522,26 @@ public class PlayerController : MonoBehaviour
         // Enable Invincibilty
         m_IsInvincible = true;
         yield return new WaitForSeconds(m_PowerUpActiveTime);
-        // Clears invincibility even when a shield is still running.
-        m_IsInvincible = false;
+        // A shield still running keeps the rocket invincible.
+        m_IsInvincible = m_IsShieldActive;
         // Stop the audio
         GameEnties._gameEnties._AudioPlayer.StopSound(Sounds.SPEEDBOOSTACTIVE_LOOP);
-        m_ThrustMultiplier = tempSpeed;
+        m_ThrustMultiplier -= m_ThrustBoostSpeed - tempSpeed;
         m_IsSpeedBoostActive = false;
         m_SpeedBoostFxObj.SetActive(false);
 
     }
 
     /// <summary>
-    /// Gems add a flat 10 coins, whatever coin multiplier is active.
+    /// Gems add m_RedGemBonus coins, whatever coin multiplier is active.
     /// </summary>
     private void CollectGem()
     {
         
         CheckAndPlayAudioOneShot(Sounds.GEMPICKUP);
-        m_CoinsCollected += 10;
+        m_CoinsCollected += m_RedGemBonus;
         _onCoinCollected(m_CoinsCollected);
-        Debug.Log("Added 10 coins as bonus for collecting gem");
+        Debug.Log("Added " + m_RedGemBonus + " coins as bonus for collecting gem");
     }
 
     /// <summary>
@@ -561,15 +567,14 @@ public class PlayerController : MonoBehaviour
 
     /// <summary>
     /// Adds to the coin value rather than multiplying: a 1 coin value becomes 3 with x2 and 4 with
-    /// x3, then goes back after the timeout.
+    /// x3, then takes the same back after the timeout.
     /// </summary>
     IEnumerator CoinMultiplier(int timesToMultiply)
     {
         CheckAndPlayAudioOneShot(Sounds.COINMULTIPLIER);
-        int tempCoinValue = m_CoinValue;
         m_CoinValue += timesToMultiply;
         yield return new WaitForSeconds(m_PowerUpActiveTime);
-        m_CoinValue = tempCoinValue;
+        m_CoinValue -= timesToMultiply;
     }
 
     #endregion

@@ -54,6 +54,14 @@ public class JobTests : IDisposable
         Assert.True(Shown("GameOver"));
     }
 
+    /// <summary>
+    /// A copy of a scene object, placed in the rocket's path.
+    /// </summary>
+    void PlaceAhead(string name, float distance = 2)
+    {
+        Object.Instantiate(scene[name]).transform.position = Rocket.position + new Vector3(0, distance);
+    }
+
     [Fact]
     public void Launch_ShowsTheMainMenuAndHoldsTheGameWithTheAudioLibraryLoaded()
     {
@@ -133,6 +141,14 @@ public class JobTests : IDisposable
         Assert.NotEqual(Quaternion.identity, enemies[1].transform.rotation);
         Assert.True(enemies[2].transform.position.y > before[2].y);
         Assert.True(enemies[3].transform.position.y > before[3].y && enemies[3].transform.position.x != before[3].x);
+
+        // Each pooled segment comes into use in time, the last one too.
+        ObjectStitcher stitcher = scene["Level"].GetComponent<ObjectStitcher>();
+        for (int swap = 0; swap < 10; swap++)
+        {
+            stitcher.SwapObject();
+        }
+        Assert.All(new[] { "Pool1", "Pool2", "Pool3" }, name => Assert.True(scene[name].activeSelf));
     }
 
     [Fact]
@@ -162,8 +178,7 @@ public class JobTests : IDisposable
         Assert.Equal("21", Text("Coins"));
         Engine.Run(0.5f);
         Assert.True(Shown("ShieldFx") && Playing("ShieldActiveLoop"));
-        GameObject brick = Object.Instantiate(scene["Brick"]);
-        brick.transform.position = Rocket.position + new Vector3(0, 2);
+        PlaceAhead("Brick");
         Engine.Run(0.7f);
         Assert.True(Shown("SpeedBoostFx") && Playing("SpeedBoostActiveLoop"));
         Assert.Equal(1000, Controller.ThrustMultiplier);
@@ -173,6 +188,33 @@ public class JobTests : IDisposable
         Assert.Equal("27", Text("Coins"));
         Assert.NotEqual(coinPlace, scene["Coin5"].transform.position);
         Assert.False(Shown("GameOver"));
+
+        // A second boost taken meanwhile; while only one of shield and boost still runs, the rocket
+        // stays invincible.
+        PlaceAhead("SpeedBoost");
+        Engine.Run(0.2f);
+        while (Shown("ShieldFx"))
+        {
+            Engine.Frame();
+        }
+        PlaceAhead("Brick");
+        PlaceAhead("Shield", 3);
+        Engine.Run(0.3f);
+        Assert.True(Shown("ShieldFx"));
+        while (Shown("SpeedBoostFx"))
+        {
+            Engine.Frame();
+        }
+        PlaceAhead("Brick");
+        Engine.Run(0.3f);
+        Assert.False(Shown("ExplosionGreen"));
+
+        // x2 and x3 have ended: a coin is worth 1 again.
+        int coins = int.Parse(Text("Coins"));
+        PlaceAhead("Coin1");
+        Engine.Run(0.3f);
+        Assert.Equal(coins + 1, int.Parse(Text("Coins")));
+
         Engine.Run(5);
         Assert.False(Shown("ShieldFx") || Shown("SpeedBoostFx") || Shown("MagnetFx"));
         Assert.False(Playing("ShieldActiveLoop") || Playing("SpeedBoostActiveLoop") || Playing("MagnetActiveLoop"));
@@ -248,6 +290,10 @@ public class JobTests : IDisposable
         Assert.Equal("0", Text("Coins"));
         Engine.Run(1.9f);
         Assert.True(Rocket.position.y > -40 && Playing("RocketExhaustLoop"));
+        // The crashed run's x2 and x3 end with it; the new run flies at the first run's thrust.
+        Assert.Equal(500, Controller.ThrustMultiplier);
+        Engine.Run(0.35f);
+        Assert.Equal("1", Text("Coins"));
     }
 
     [Fact]
@@ -263,6 +309,11 @@ public class JobTests : IDisposable
         Assert.Equal(new Vector3(0, -40.9f, 2), Rocket.position);
         Assert.Equal(-40, scene["Segment1"].transform.position.y);
         Assert.DoesNotContain(Object.FindObjectsOfType<AudioSource>(), source => source.clip);
+
+        // The left run's x2 and x3 end with it: the next run counts as a first one.
+        Click("Play");
+        Engine.Run(4.2f);
+        Assert.Equal("21", Text("Coins"));
     }
 
     [Fact]
