@@ -57,9 +57,11 @@ public class JobTests : IDisposable
     /// <summary>
     /// A copy of a scene object, placed in the rocket's path.
     /// </summary>
-    void PlaceAhead(string name, float distance = 2)
+    GameObject PlaceAhead(string name, float distance = 2)
     {
-        Object.Instantiate(scene[name]).transform.position = Rocket.position + new Vector3(0, distance);
+        GameObject copy = Object.Instantiate(scene[name]);
+        copy.transform.position = Rocket.position + new Vector3(0, distance);
+        return copy;
     }
 
     [Fact]
@@ -248,8 +250,7 @@ public class JobTests : IDisposable
         // An enemy hit is a crash too, and the enemy shows its hit.
         Click("Restart");
         Engine.Run(1.8f);
-        GameObject bird = Object.Instantiate(scene["Bird"]);
-        bird.transform.position = Rocket.position + new Vector3(0, 1.5f);
+        GameObject bird = PlaceAhead("Bird", 1.5f);
         Engine.Run(0.3f);
         Assert.True(Shown("ExplosionYellow"));
         Assert.False(bird.GetComponent<SpriteRenderer>().enabled);
