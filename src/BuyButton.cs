@@ -78,14 +78,13 @@ public class BuyButton : ButtonClick
         switch (m_PlayerSkin)
         {
             case PlayerSkin.GREEN:
-                // Key strings must match those written by Shopify exactly.
-                m_BuyButtonState = (BuyButtonState)PlayerPrefsStorage.GetIntData("KeyShopButtonState_Green", (int)BuyButtonState.SELECTED);
+                m_BuyButtonState = (BuyButtonState)PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_GREEN, (int)BuyButtonState.SELECTED);
                 break;
             case PlayerSkin.YELLOW:
-                m_BuyButtonState = (BuyButtonState)PlayerPrefsStorage.GetIntData("KeyShopButtonState_Yellow", (int)BuyButtonState.BUY);
+                m_BuyButtonState = (BuyButtonState)PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_YELLOW, (int)BuyButtonState.BUY);
                 break;
             case PlayerSkin.RED:
-                m_BuyButtonState = (BuyButtonState)PlayerPrefsStorage.GetIntData("KeyShopButtonState_Red", (int)BuyButtonState.BUY);
+                m_BuyButtonState = (BuyButtonState)PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_RED, (int)BuyButtonState.BUY);
                 break;
             default:
                 break;

@@ -23,11 +23,11 @@ public class Shopify : MonoBehaviour
         ShowCoinsOnHud();
 
         // A missing green key marks a first launch; all three states are seeded only then.
-        if(PlayerPrefsStorage.GetIntData("KeyShopButtonState_Green",-1) == -1)
+        if(PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_GREEN,-1) == -1)
         {
-            PlayerPrefsStorage.SaveData("KeyShopButtonState_Green",(int)BuyButtonState.SELECTED);
-            PlayerPrefsStorage.SaveData("KeyShopButtonState_Red",(int)BuyButtonState.BUY);
-            PlayerPrefsStorage.SaveData("KeyShopButtonState_Yellow",(int)BuyButtonState.BUY);
+            PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_GREEN,(int)BuyButtonState.SELECTED);
+            PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_RED,(int)BuyButtonState.BUY);
+            PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_YELLOW,(int)BuyButtonState.BUY);
         }
 
         foreach (var item in m_ShopButtons)
@@ -90,10 +90,10 @@ public class Shopify : MonoBehaviour
             switch (playerSkin)
             {
                 case PlayerSkin.YELLOW:
-                    PlayerPrefsStorage.SaveData("KeyShopButtonState_Yellow", System.Convert.ToInt32(buyButtonState));
+                    PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_YELLOW, System.Convert.ToInt32(buyButtonState));
                     break;
                 case PlayerSkin.RED:
-                    PlayerPrefsStorage.SaveData("KeyShopButtonState_Red", System.Convert.ToInt32(buyButtonState));
+                    PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_RED, System.Convert.ToInt32(buyButtonState));
                     break;
 
             }
@@ -121,37 +121,37 @@ public class Shopify : MonoBehaviour
         switch (playerSkin)
         {
             case PlayerSkin.GREEN:
-                PlayerPrefsStorage.SaveData("KeyShopButtonState_Green", (int)BuyButtonState.SELECTED);
+                PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_GREEN, (int)BuyButtonState.SELECTED);
                 // A missing key reads as 0 (NONE) and is treated as owned, so it becomes BOUGHT.
-                if(PlayerPrefsStorage.GetIntData("KeyShopButtonState_Red",0) != (int)BuyButtonState.BUY)
+                if(PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_RED,0) != (int)BuyButtonState.BUY)
                 {
-                    PlayerPrefsStorage.SaveData("KeyShopButtonState_Red", (int)BuyButtonState.BOUGHT);
+                    PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_RED, (int)BuyButtonState.BOUGHT);
                 }
-                if(PlayerPrefsStorage.GetIntData("KeyShopButtonState_Yellow",0) != (int)BuyButtonState.BUY)
+                if(PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_YELLOW,0) != (int)BuyButtonState.BUY)
                 {
-                    PlayerPrefsStorage.SaveData("KeyShopButtonState_Yellow", (int)BuyButtonState.BOUGHT);
+                    PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_YELLOW, (int)BuyButtonState.BOUGHT);
                 }
                 break;
             case PlayerSkin.RED:
-                PlayerPrefsStorage.SaveData("KeyShopButtonState_Red", (int)BuyButtonState.SELECTED);
-                if(PlayerPrefsStorage.GetIntData("KeyShopButtonState_Green",0) != (int)BuyButtonState.BUY)
+                PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_RED, (int)BuyButtonState.SELECTED);
+                if(PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_GREEN,0) != (int)BuyButtonState.BUY)
                 {
-                    PlayerPrefsStorage.SaveData("KeyShopButtonState_Green", (int)BuyButtonState.BOUGHT);
+                    PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_GREEN, (int)BuyButtonState.BOUGHT);
                 }
-                if(PlayerPrefsStorage.GetIntData("KeyShopButtonState_Yellow",0) != (int)BuyButtonState.BUY)
+                if(PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_YELLOW,0) != (int)BuyButtonState.BUY)
                 {
-                    PlayerPrefsStorage.SaveData("KeyShopButtonState_Yellow", (int)BuyButtonState.BOUGHT);
+                    PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_YELLOW, (int)BuyButtonState.BOUGHT);
                 }
                 break;
             case PlayerSkin.YELLOW:
-                PlayerPrefsStorage.SaveData("KeyShopButtonState_Yellow", (int)BuyButtonState.SELECTED);
-                if(PlayerPrefsStorage.GetIntData("KeyShopButtonState_Red",0) != (int)BuyButtonState.BUY)
+                PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_YELLOW, (int)BuyButtonState.SELECTED);
+                if(PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_RED,0) != (int)BuyButtonState.BUY)
                 {
-                    PlayerPrefsStorage.SaveData("KeyShopButtonState_Red", (int)BuyButtonState.BOUGHT);
+                    PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_RED, (int)BuyButtonState.BOUGHT);
                 }
-                if(PlayerPrefsStorage.GetIntData("KeyShopButtonState_Green",0) != (int)BuyButtonState.BUY)
+                if(PlayerPrefsStorage.GetIntData(DataContainer.KEY_SHOP_BUTTON_STATE_GREEN,0) != (int)BuyButtonState.BUY)
                 {
-                    PlayerPrefsStorage.SaveData("KeyShopButtonState_Green", (int)BuyButtonState.BOUGHT);
+                    PlayerPrefsStorage.SaveData(DataContainer.KEY_SHOP_BUTTON_STATE_GREEN, (int)BuyButtonState.BOUGHT);
                 }
                 break;
         }
