@@ -72,9 +72,8 @@ using System.Collections.Generic;
 	/// </summary>
 	public Sounds GetSound(AudioClip evalue)
 	{
-				Sounds _soundTemp = _audioLibrary.Find ((SoundData item) => {
+				return _audioLibrary.Find ((SoundData item) => {
 					return item.GetAudioClip ().name.Equals (evalue.name);
 				}).GetSound ();
-				return _soundTemp;
 	}
 }

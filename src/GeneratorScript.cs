@@ -56,7 +56,6 @@ public class GeneratorScript : MonoBehaviour
             case LevelElements.ENEMY_KITE:
                 obj.transform.position = m_SpawnPos_Kite.position;
                 obj.transform.rotation = Quaternion.Euler(Vector3.forward * rotation);
-                obj.transform.rotation = Quaternion.Euler(Vector3.forward * rotation);
                 break;
             default:
                 obj.transform.position = new Vector3(randomPositionX, objectPositionY, 5);

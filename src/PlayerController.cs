@@ -207,8 +207,6 @@ public class PlayerController : MonoBehaviour
     {
         if (m_CanTurn)
         {
-            Vector3 rotation = m_RotationSpeed * transform.forward * Time.deltaTime;
-
             if (Input.GetKey(KeyCode.LeftArrow))
             {
                 m_Rigidbody.angularVelocity = m_RotationSpeed;
