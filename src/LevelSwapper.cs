@@ -31,14 +31,12 @@ public class LevelSwapper : MonoBehaviour {
     }
     public GameObject GetLevel(float distance,float minDistance, GameObject replacer)
     {
-        GameObject l_Level;
-        int l_InvDist = 0;
         // The int Range excludes its upper bound, so every group and every level can be picked.
-        l_InvDist = Random.Range(0, _Levels.Count);
-        int l_InvDist1 = Random.Range(0, _Levels[l_InvDist]._Levels.Count);
-        l_Level = _Levels[l_InvDist]._Levels[l_InvDist1];
+        int l_GroupIndex = Random.Range(0, _Levels.Count);
+        int l_LevelIndex = Random.Range(0, _Levels[l_GroupIndex]._Levels.Count);
+        GameObject l_Level = _Levels[l_GroupIndex]._Levels[l_LevelIndex];
         // Swaps the caller's segment into the pool slot, so the pool keeps the same size.
-        _Levels[l_InvDist]._Levels[l_InvDist1] = replacer;
+        _Levels[l_GroupIndex]._Levels[l_LevelIndex] = replacer;
         l_Level.gameObject.SetActive(true);
         return l_Level;
     }

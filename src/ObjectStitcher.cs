@@ -72,11 +72,11 @@ public class ObjectStitcher : MonoBehaviour
         // The outgoing segment goes back into the pool and a pooled one takes its place.
         m_Prev=m_LevelSwapper.GetLevel(m_DistanceTravvelled,levelSpawnDistance, m_Prev);
         m_Prev.transform.position = m_Next.transform.position + new Vector3(0, m_SwapOffset, 0);     // Changes  previous game object to next+Offset
-        GameObject nextRect = m_Curr;       // To swap the objects
+        GameObject oldCurr = m_Curr;       // To swap the objects
         m_Curr = m_Next;
         // Rotation of roles: next becomes current and the new segment becomes next.
         m_Next = m_Prev;
-        m_Prev = nextRect;
+        m_Prev = oldCurr;
     }
     public void OnRestart()
     {
